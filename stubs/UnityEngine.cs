@@ -72,13 +72,12 @@ namespace UnityEngine
                 return;
             }
             string message = enter ? "OnTriggerEnter" : "OnTriggerExit";
-            foreach (var behaviour in a.gameObject.components.OfType<MonoBehaviour>().ToArray())
+            foreach (var (self, other) in new[] { (a, b), (b, a) })
             {
-                Send(behaviour, message, b);
-            }
-            foreach (var behaviour in b.gameObject.components.OfType<MonoBehaviour>().ToArray())
-            {
-                Send(behaviour, message, a);
+                foreach (var behaviour in self.gameObject.components.OfType<MonoBehaviour>().ToArray())
+                {
+                    Send(behaviour, message, other);
+                }
             }
         }
 
