@@ -40,7 +40,7 @@ public class PressPlayScript : MonoBehaviour
             piano.GetComponent<AudioSource>().Play();
 
             // A parent with any other name only plays the sound and starts the debounce.
-            if (gameObject.transform.parent.gameObject.name == "LinkinPark - InTheEnd")
+            if (transform.parent.gameObject.name == "LinkinPark - InTheEnd")
             {
                 if (!pressed)
                 {
@@ -60,7 +60,7 @@ public class PressPlayScript : MonoBehaviour
                     pressed = false;
                 }
             }
-            if (gameObject.transform.parent.gameObject.name == "LinkinPark - Numb")
+            if (transform.parent.gameObject.name == "LinkinPark - Numb")
             {
                 if (!pressed)
                 {
@@ -78,7 +78,7 @@ public class PressPlayScript : MonoBehaviour
                     pressed = false;
                 }
             }
-            if (gameObject.transform.parent.gameObject.name == "Celine Dion - My Heart Will Go On")
+            if (transform.parent.gameObject.name == "Celine Dion - My Heart Will Go On")
             {
                 if (!pressed)
                 {

@@ -23,8 +23,8 @@ public class TouchKey : MonoBehaviour
         {
             // Child 0 of a key is moved to local z -1 to show the dip, and is put back to 0 on
             // exit.
-            col.gameObject.transform.GetChild(0).gameObject.transform.localPosition = new Vector3(0, 0, -1);
-            col.gameObject.transform.GetComponent<AudioSource>().Play();
+            col.transform.GetChild(0).localPosition = new Vector3(0, 0, -1);
+            col.GetComponent<AudioSource>().Play();
 
             // The song only moves on when the touched key is the one the tutorial expects.
             if (piano.GetComponent<TutorialScript>().IsTutorialOn() && col.gameObject == piano.GetComponent<TutorialScript>().NextKey())
@@ -37,7 +37,7 @@ public class TouchKey : MonoBehaviour
     {
         if (col.gameObject.tag == "key")
         {
-            col.gameObject.transform.GetChild(0).gameObject.transform.localPosition = new Vector3(0, 0, 0);
+            col.transform.GetChild(0).localPosition = new Vector3(0, 0, 0);
         }
     }
 }
