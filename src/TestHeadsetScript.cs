@@ -11,6 +11,6 @@ public class TestHeadsetScript : MonoBehaviour
     void Update()
     {
         // Shows the active OVR controller enum as text, refreshed every frame.
-        GetComponent<UnityEngine.UI.Text>().text = ("" + OVRInput.GetActiveController());
+        GetComponent<UnityEngine.UI.Text>().text = OVRInput.GetActiveController().ToString();
     }
 }
